@@ -17,11 +17,7 @@ public static class Levels
 {
 	public static void Startup()
 	{
-		MainCamera();
-		GameObject mouse = Make("MouseCollider", null, 0, 0, new Vector3(0.02f, 0.02f, 100));
-		mouse.AddComponent<MouseCollider>();
-		mouse.AddComponent<Collider>().isTrigger = true;
-
+		Pointer();
 		GameObject options = Make("StartupOptions", null, 0, 0);
 		options.AddComponent<ResolutionOptions>();
 		GoToScene goToScene = options.AddComponent<GoToScene>();
@@ -94,6 +90,17 @@ public static class Levels
 		controller.AddComponent<TOptions>();
 		controller.AddComponent<DropDownSaver>().saveKey = menu;
 		controller.AddComponent<DropDownController>().dropMenuName = menu;
+	}
+
+	/// <summary>
+	/// The camera and the "MouseCollider" that follows the pointer through the menus.
+	/// </summary>
+	public static void Pointer()
+	{
+		MainCamera();
+		GameObject mouse = Make("MouseCollider", null, 0, 0, new Vector3(0.02f, 0.02f, 100));
+		mouse.AddComponent<MouseCollider>();
+		mouse.AddComponent<Collider>().isTrigger = true;
 	}
 
 	static void MainCamera()

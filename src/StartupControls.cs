@@ -47,9 +47,8 @@ public class StartupControls : MonoBehaviour
 		}
 		if(didUseDefaults == true)
 		{
-			// This takes the shared defaults array itself, not the copies made by
-			// SetControlsToDefault.
-			customControls = ManagerControls.defaults;
+			// Fresh copies of the defaults, so a rebinding never changes ManagerControls.defaults.
+			SetControlsToDefault();
 		}
 		
 		piecesParent = GameObject.Find("MenuElements");

@@ -19,6 +19,12 @@ public abstract class World
 		StartupControls.controlsSetupAlready = false;
 	}
 
+	protected static void ClickOn(GameObject target)
+	{
+		Vector3 at = Camera.main.WorldToScreenPoint(target.transform.position);
+		Host.Click(at.x, at.y);
+	}
+
 	protected static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
 	{
 		var made = new GameObject(name);

@@ -17,11 +17,11 @@ namespace Manager.StartupMenu.WinDropDown
 		
 		void Update()
 		{
-			// The resolution list is enabled again only for Windowed and disabled only for
-			// Maximized. FullScreen leaves it in whatever state it was.
+			// The resolution list is disabled only for Maximized and enabled again for every
+			// other window type.
 			if(resDropController.disabled == true)
 			{
-				if(option.windowType == WindowType.Windowed)
+				if(option.windowType != WindowType.Maximized)
 				{ resDropController.Enable(); }
 			}
 			else
