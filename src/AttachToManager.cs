@@ -18,6 +18,7 @@ public class AttachToManager : MonoBehaviour
 
         for (int i = 0; i < objectsToAttach.Length; i++)
         {
+            bool matched = false;
             for (int y = 0; y < managerDefault.transform.childCount; y++)
             {
                 if (managerDefault.transform.GetChild(y).gameObject == objectsToAttach[i])
@@ -26,17 +27,13 @@ public class AttachToManager : MonoBehaviour
                     // is destroyed, and setting y ends the inner loop.
                     y = managerDefault.transform.childCount;
                     Destroy(objectsToAttach[i]);
-                }
-                else
-                {
-                    objectsToAttach[i].transform.parent = managerDefault.transform;
+                    matched = true;
                 }
             }
 
-            if (managerDefault.transform.childCount == 0)
+            if (!matched)
             {
-                // A manager with no children never enters the loop, so the object is attached here
-                // instead.
+                // An object that matches none of the manager's children is attached.
                 objectsToAttach[i].transform.parent = managerDefault.transform;
             }
         }
