@@ -232,9 +232,9 @@ public class CameraController : MonoBehaviour
 	{
 		if(zooming == true)
 		{
-			// The timer grows by the time-scale factor divided by zoomTime each frame and stops
-			// once it reaches zoomTime. With a zoomTime of 2 and a factor of 1, it takes 4 frames.
-			zoomTimer += G.GetTimeScale(zoomIgnoreTimeScale) / zoomTime;
+			// The timer grows by the time-scale factor each frame and stops once it reaches
+			// zoomTime, so a zoom takes zoomTime seconds.
+			zoomTimer += G.GetTimeScale(zoomIgnoreTimeScale);
 			theCamera.orthographicSize = G.MathEasing.CalculateEase(zoomEaseType, originalZoom, newZoom, zoomTimer, zoomTime);
 			if(zoomTimer >= zoomTime)
 			{ zooming = false; }

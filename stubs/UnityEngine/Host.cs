@@ -19,19 +19,20 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>();
-		static int building, created;
+		static int building, created, frames;
 		internal static string pendingLevel;
 		internal static bool quitCancelled;
 
 		/// <summary>Set once Application.Quit goes through.</summary>
 		public static bool stopped { get; internal set; }
 
-		/// <summary>Empties the world and puts the engine back as it starts; saved PlayerPrefs are read again.</summary>
+		/// <summary>Empties the world and puts the engine back as it starts, with a fixed random sequence; saved PlayerPrefs are read again.</summary>
 		public static void Reset()
 		{
 			objects.Clear(); components.Clear(); waking.Clear(); routines.Clear(); doomed.Clear(); timed.Clear(); levels.Clear(); touching.Clear();
 			building = 0; pendingLevel = null; stopped = false;
 			Time.now = Time.real = 0; Time.timeScale = 1;
+			Random.random = new System.Random(0);
 			Input.keys.Clear(); Input.lastKeys.Clear(); Input.axes.Clear(); Input.button = Input.lastButton = false; Input.mousePosition = Vector3.zero;
 			Screen.SetResolution(800, 600, false); Screen.showCursor = true;
 			Application.loadedLevelName = "";
@@ -63,6 +64,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			frames++;
 			Time.now += 0.02 * Time.timeScale;
 			Time.real += 0.02;
 			Time.deltaTime = 0.02f * Time.timeScale;
@@ -224,16 +226,18 @@ namespace UnityEngine
 				return;
 			}
 			coroutine.wait = coroutine.routine.Current;
+			coroutine.frame = frames;
 			if (coroutine.wait is WaitForSeconds w)
 				coroutine.until = Time.now + w.seconds - 1e-6;
 		}
 
+		// Waits other than the end of the frame are over in the frame after the yield at the soonest.
 		static void Resume(bool endOfFrame)
 		{
 			foreach (var c in routines.ToList())
 			{
 				bool ready = c.wait is WaitForEndOfFrame ? endOfFrame
-					: !endOfFrame && (c.wait is WaitForSeconds ? Time.now >= c.until : !(c.wait is Coroutine inner) || inner.done);
+					: !endOfFrame && c.frame < frames && (c.wait is WaitForSeconds ? Time.now >= c.until : !(c.wait is Coroutine inner) || inner.done);
 				if (ready || c.owner == null)
 					Step(c);
 			}

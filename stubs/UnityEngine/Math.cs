@@ -200,7 +200,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random random = new System.Random();
+		internal static System.Random random = new System.Random();
 
 		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
