@@ -61,8 +61,9 @@ public abstract class BaseInteractObject : MonoBehaviour{
 		if(Application.loadedLevelName == "life"){
 			G.lifeManager.sleepPoorly = true;
 		}
-		dead = true;
+		// Set after the call, so OnShot_Call can tell whether the object was alive when shot.
 		OnShot_Call(shotFromPosition);
+		dead = true;
 		if(onShootGetGravity == true){
 			rigidbody.useGravity = true;
 		}

@@ -54,7 +54,7 @@ public class EggsPlate : LifeObject {
 					renderer.material.mainTexture = pallet;
 				}
 				for(int i = 0; i < disableOnShot.Length; i++){
-					disableOnShot[i].SetActive(false);
+					disableOnShot[i].SetActive(true);
 				}
 			}
 		}

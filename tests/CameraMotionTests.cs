@@ -168,7 +168,6 @@ public class CameraMotionTests : World
 			floor.AddComponent<Collider>();
 			var onCollide = floor.AddComponent<EnableOnCollide>();
 			onCollide.onCollide = true;
-			onCollide.tagWorking = "";
 			onCollide.toEnable = new MonoBehaviour[] { flag };
 			var ball = Make("Ball", null, -5, 2);
 			ball.AddComponent<Collider>();

@@ -178,7 +178,6 @@ public class StartupMenuTests : World
 		box.AddComponent<Renderer>();
 		box.AddComponent<Collider>().isTrigger = true;
 		var input = box.AddComponent<InputText>();
-		input.text = "";
 		input.maxCharacters = 5;
 		input.periodsEnabled = true;
 		Host.Frame();

@@ -145,8 +145,22 @@ namespace UnityEngine
 			component.order = created++;
 			gameObject.components.Add(component);
 			components.Add(component);
-			if (component is MonoBehaviour m && gameObject.activeInHierarchy)
+			if (!(component is MonoBehaviour m))
+				return;
+			foreach (var field in Serialized(m.GetType()).Where(f => f.GetValue(m) == null))
+				if (field.FieldType == typeof(string)) field.SetValue(m, "");
+				else if (field.FieldType.IsArray) field.SetValue(m, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+			if (gameObject.activeInHierarchy)
 				Wake(new[] { m });
+		}
+
+		// A script's public fields are what Unity serializes: its public strings and arrays are never null.
+		static IEnumerable<FieldInfo> Serialized(Type type)
+		{
+			for (; type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (!field.IsDefined(typeof(NonSerializedAttribute)))
+						yield return field;
 		}
 
 		internal static void Wake(IEnumerable<MonoBehaviour> list)
@@ -286,9 +300,8 @@ namespace UnityEngine
 				foreach (var (from, to) in copies.Where(p => p.Key is MonoBehaviour).Select(p => ((MonoBehaviour)p.Key, (MonoBehaviour)p.Value)).ToList())
 				{
 					to.enabled = from.enabled;
-					for (Type type = from.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-						foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(f => !f.IsDefined(typeof(NonSerializedAttribute))))
-							field.SetValue(to, Remap(field.GetValue(from), copies));
+					foreach (var field in Serialized(from.GetType()))
+						field.SetValue(to, Remap(field.GetValue(from), copies));
 				}
 			});
 			return root;
