@@ -14,7 +14,7 @@ public class SoundManager : MonoBehaviour
 	public AudioClip JumpOutOfSky;
 	public AudioClip ImpactGround;
 
-	public float fadeTime = 1;
+	const float fadeTime = 1;
 
 	void Awake()
 	{

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Manager;
 
 /// <summary>
 /// What a day of the game holds around its objects: the manager with its effects, the camera rig,
@@ -17,11 +16,7 @@ public abstract class Day : World
 	{
 		Host.Build(() =>
 		{
-			var manager = Make("Manager");
-			manager.AddComponent<ManagerEffects>();
-			manager.AddComponent<ManagerGen>();
-			var misc = Make("Misc", manager);
-			misc.AddComponent<PreCreType>();
+			var misc = EffectsManager();
 			foreach (string effect in new[] { "Lovely1", "SadExplode", "Explosion", "GroundImpact" })
 				Make(effect, misc).AddComponent<Effect>().lifeTime = 10;
 			var rig = Make("Rig");

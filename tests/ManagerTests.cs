@@ -94,11 +94,7 @@ public class ManagerTests : World
 		GameObject spark = null;
 		Host.Build(() =>
 		{
-			var manager = Make("Manager");
-			manager.AddComponent<ManagerEffects>();
-			manager.AddComponent<ManagerGen>();
-			var misc = Make("Misc", manager);
-			misc.AddComponent<PreCreType>();
+			var misc = EffectsManager();
 			spark = Make("Spark", misc);
 			spark.AddComponent<Effect>().lifeTime = 0.5f;
 			Make("Puff", misc).AddComponent<Effect>();

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Manager;
 using Xunit;
 
 public class SpriteTests : World
@@ -50,13 +49,9 @@ public class SpriteTests : World
 		GameObject graphic = null;
 		Host.Build(() =>
 		{
-			var manager = Make("Manager");
-			manager.AddComponent<ManagerEffects>();
-			manager.AddComponent<ManagerGen>();
-			var misc = Make("Misc", manager);
-			misc.AddComponent<PreCreType>();
+			var misc = EffectsManager();
 			Make("TweenEffectParent", misc).AddComponent<TweenEffectParent>();
-			var effects = Make("ChopsquareEffects", manager);
+			var effects = Make("ChopsquareEffects", GameObject.Find("Manager"));
 			effects.AddComponent<PreCreType>();
 			var burst = Make("Burst", effects);
 			burst.AddComponent<Effect>();

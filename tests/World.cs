@@ -19,6 +19,19 @@ public abstract class World
 		StartupControls.controlsSetupAlready = false;
 	}
 
+	/// <summary>
+	/// The manager with its effects, and the "Misc" PreCreType under it, which is returned.
+	/// </summary>
+	protected static GameObject EffectsManager()
+	{
+		var manager = Make("Manager");
+		manager.AddComponent<Manager.ManagerEffects>();
+		manager.AddComponent<Manager.ManagerGen>();
+		var misc = Make("Misc", manager);
+		misc.AddComponent<PreCreType>();
+		return misc;
+	}
+
 	protected static void ClickOn(GameObject target)
 	{
 		Vector3 at = Camera.main.WorldToScreenPoint(target.transform.position);
