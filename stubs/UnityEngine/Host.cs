@@ -19,6 +19,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>();
+		// Every frame is this long in real time; scaled time moves by it times Time.timeScale.
+		const double frameLength = 0.02;
 		static int building, created, frames;
 		internal static string pendingLevel;
 		internal static bool quitCancelled;
@@ -58,16 +60,16 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (int i = 0; i < Math.Round(seconds / 0.02); i++)
+			for (int i = 0; i < Math.Round(seconds / frameLength); i++)
 				Frame();
 		}
 
 		public static void Frame()
 		{
 			frames++;
-			Time.now += 0.02 * Time.timeScale;
-			Time.real += 0.02;
-			Time.deltaTime = 0.02f * Time.timeScale;
+			Time.deltaTime = (float)frameLength * Time.timeScale;
+			Time.now += frameLength * Time.timeScale;
+			Time.real += frameLength;
 			List<MonoBehaviour> starting;
 			while ((starting = Behaviours().Where(m => m.awoken && !m.started && Ready(m)).ToList()).Count > 0)
 				foreach (var m in starting)
@@ -131,8 +133,6 @@ namespace UnityEngine
 			Mouse(false);
 			Frame();
 		}
-
-		public static void Pause(bool paused) => SendAll("OnApplicationPause", paused);
 
 		internal static IEnumerable<MonoBehaviour> Behaviours() => components.OfType<MonoBehaviour>();
 		/// <summary>The components of that type on active objects, oldest first.</summary>
