@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.InteropServices;
 using UnityEngine;
 using Manager;
 using Manager.StartupMenu;
@@ -65,8 +66,8 @@ public static class Levels
 		manager.AddComponent<ManagerControls>();
 		manager.AddComponent<ManagerEffects>();
 		manager.AddComponent<ManagerGen>();
+		manager.AddComponent<ResolutionInit>();
 		manager.AddComponent<Scripts.DontDestroyOnLoad>();
-		Make("ResolutionInit", null, 0, 0).AddComponent<ResolutionInit>();
 	}
 
 	/// <summary>
@@ -76,11 +77,11 @@ public static class Levels
 		where TOptions : ControllerOptionsBase, new() where TValue : DropValueBase, new() where TSet : MonoBehaviour, new()
 	{
 		GameObject controller = Make(menu + "Controller", null, x, 2.4f);
-		Clickable<DropDownButton>("DropDownButton", controller, new Vector3(2.4f, 0.3f, 1), null);
+		Clickable<DropDownButton>("DropDownButton", controller, new Vector3(2.4f, 0.1f, 1), null);
 		GameObject option = Make("DropOption", controller, 0, 0);
 		Make("DropOptionText", option, 0, 0).AddComponent<TextMesh>();
-		// The option's height is its background's z scale.
-		DropOption choose = Clickable<DropOption>("DropOptionBG", option, new Vector3(2.4f, 0.3f, 0.3f), null);
+		// The option's height is its background's z scale; thin on y, a dropped option 0 stays clear of the button.
+		DropOption choose = Clickable<DropOption>("DropOptionBG", option, new Vector3(2.4f, 0.08f, 0.3f), null);
 		choose.gameObject.AddComponent<TValue>();
 		TSet set = choose.gameObject.AddComponent<TSet>();
 		set.enabled = false;
@@ -145,6 +146,7 @@ public static class Program
 	{
 		Host.Register("startup", () => Load("startup", Levels.Startup));
 		Host.Register("managerscene", () => Load("managerscene", Levels.ManagerScene));
+		Host.Register("loading", () => Load("loading", Levels.Pointer));
 		string window = Window();
 		Application.LoadLevel("startup");
 		Host.Frame();
@@ -187,7 +189,14 @@ public static class Program
 
 	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-	static string Window() => "window: " + Screen.width + " x " + Screen.height + (Screen.fullScreen ? ", full screen" : "") + (Screen.showCursor ? "" : ", no cursor");
+	struct WindowRect { public int left, top, right, bottom; }
+
+	[DllImport("user32.dll")]
+	static extern bool GetWindowRect(IntPtr window, out WindowRect rect);
+
+	/// <summary>The screen mode, and the borderless window's size once ResolutionInit has set it through user32.</summary>
+	static string Window() => "window: " + Screen.width + " x " + Screen.height + (Screen.fullScreen ? ", full screen" : "") + (Screen.showCursor ? "" : ", no cursor")
+		+ (GetWindowRect(IntPtr.Zero, out WindowRect rect) && rect.right > rect.left ? ", borderless " + (rect.right - rect.left) + " x " + (rect.bottom - rect.top) : "");
 
 	static string Report(string before)
 	{

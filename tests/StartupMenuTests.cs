@@ -11,11 +11,14 @@ public class StartupMenuTests : World
 
 	[DllImport("user32.dll")]
 	static extern bool GetWindowRect(IntPtr window, out WindowRect rect);
+	[DllImport("user32.dll")]
+	static extern bool SetWindowPos(IntPtr window, int after, int x, int y, int width, int height, uint flags);
 
 	static void StartMenu()
 	{
 		Host.Register("startup", Levels.Startup);
 		Host.Register("managerscene", Levels.ManagerScene);
+		Host.Register("loading", Levels.Pointer);
 		Application.LoadLevel("startup");
 		Host.Frame();
 		Host.Frame();
@@ -37,10 +40,16 @@ public class StartupMenuTests : World
 		ClickOn("resolutionOption2");
 		Assert.False(Menu("resolution").droppedDown);
 		Assert.Equal((1024f, 768f), (Options.resolution.width, Options.resolution.height));
+		ClickOn("resolutionDropButton");
+		ClickOn("resolutionOption0");
+		Assert.Equal(640f, Options.resolution.width);
+		ClickOn("resolutionDropButton");
+		Assert.True(Menu("resolution").droppedDown);
+		ClickOn("resolutionOption2");
 		Assert.Equal(-0.5f, GameObject.Find("resolutionOption2").transform.localPosition.z);
 		Assert.Equal(2, PlayerPrefs.GetInt("resolution"));
 
-		PlayerPrefs.Save();
+		Application.Quit();
 		Host.Reset();
 		StartMenu();
 		Assert.Equal(1024f, Options.resolution.width);
@@ -74,11 +83,18 @@ public class StartupMenuTests : World
 	public void SpaceStartsTheGameAndTheOptionsGoInTheNextLevel()
 	{
 		StartMenu();
+		SetWindowPos(IntPtr.Zero, 0, 0, 0, 0, 0, 0);
+		ClickOn("windowDropButton");
+		ClickOn("windowOption2");
 		Host.Press(KeyCode.Space);
 		Assert.Equal("managerscene", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("StartupOptions"));
 		Host.Frame();
 		Assert.Null(GameObject.Find("StartupOptions"));
+		Host.Run(0.1f);
+		Assert.Equal("loading", Application.loadedLevelName);
+		GetWindowRect(IntPtr.Zero, out WindowRect window);
+		Assert.Equal((1920, 1080), (window.right - window.left, window.bottom - window.top));
 	}
 
 	[Fact]

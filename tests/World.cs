@@ -14,6 +14,7 @@ public abstract class World
 	{
 		Host.Reset();
 		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
 		foreach (var field in typeof(G).GetFields().Concat(typeof(G.Managers).GetFields()))
 			field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 		StartupControls.controlsSetupAlready = false;

@@ -433,12 +433,16 @@ namespace UnityEngine
 		/// <summary>Loads at the end of the frame; the last call of the frame wins.</summary>
 		public static void LoadLevel(string name) => Host.pendingLevel = name;
 
+		/// <summary>Unless a script cancels it, stops the run and writes PlayerPrefs, as Unity does on quitting.</summary>
 		public static void Quit()
 		{
 			Host.quitCancelled = false;
 			Host.SendAll("OnApplicationQuit", null);
 			if (!Host.quitCancelled)
+			{
 				Host.stopped = true;
+				PlayerPrefs.Save();
+			}
 		}
 
 		public static void CancelQuit() => Host.quitCancelled = true;
