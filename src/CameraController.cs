@@ -53,7 +53,9 @@ public class CameraController : MonoBehaviour
 			{
 				if(capSpeedPerSecond != 0)
 				{
-					Vector3 difference = objectToFollow.transform.position - transform.position;
+					// The gap is measured on X and Y to the target plus the offset; the depth is set below.
+					Vector3 difference = objectToFollow.transform.position + followOffset - transform.position;
+					difference.z = 0;
 					// The cap is scaled by the time-scale factor each frame; jumps shorter than
 					// 1.5 times that step are taken whole. With a cap of 2 and a factor of 1, a
 					// gap of 2.5 is covered in one frame and a gap of 5 moves only 2.
@@ -64,8 +66,8 @@ public class CameraController : MonoBehaviour
 					difference = difference + transform.position;
 					// When followObjectZ is true the target's Z is ignored and the camera keeps
 					// its starting depth; otherwise the target's Z is added to it.
-					difference.z = initialZ + (followObjectZ == true ? 0 : objectToFollow.transform.position.z);
-					transform.position = difference + followOffset;
+					difference.z = initialZ + (followObjectZ == true ? 0 : objectToFollow.transform.position.z) + followOffset.z;
+					transform.position = difference;
 				}
 			}
 			else

@@ -20,9 +20,10 @@ public class CameraMotionTests : World
 		SetCamera set = null;
 		Host.Build(() =>
 		{
-			rig = Make("Rig");
+			rig = Make("Rig", null, 0, 1, -10);
 			camera = MainCamera(rig);
 			controller = rig.AddComponent<CameraController>();
+			controller.followOffset = new Vector3(0, 1, 0);
 			target = Make("Target", null, 5);
 			next = Make("Next", null, -3);
 			set = Make("Set").AddComponent<SetCamera>();
@@ -35,9 +36,9 @@ public class CameraMotionTests : World
 		});
 		controller.FollowObject(target, 2, 4.9f);
 		Host.Frame();
-		Assert.Equal(new Vector3(0.04f, 0, 0), rig.transform.position);
+		Assert.Equal(new Vector3(0.04f, 1, -10), rig.transform.position);
 		Host.Run(0.06f);
-		Assert.Equal(new Vector3(5, 0, 0), rig.transform.position);
+		Assert.Equal(new Vector3(5, 1, -10), rig.transform.position);
 
 		controller.Shake(Vector2.one * 0.2f, 0.1f);
 		controller.Shake(Vector2.one * 0.3f, 0.2f);
@@ -55,7 +56,7 @@ public class CameraMotionTests : World
 		set.enabled = true;
 		Host.Run(1);
 		Assert.False(set.enabled);
-		Assert.Equal(new Vector3(-3, 0, 0), rig.transform.position);
+		Assert.Equal(new Vector3(-3, 1, -10), rig.transform.position);
 		Assert.Equal(4f, camera.GetComponent<Camera>().orthographicSize, 1);
 		Host.Run(1);
 		Assert.Equal(5f, camera.GetComponent<Camera>().orthographicSize);

@@ -116,8 +116,10 @@ public class ManagerTests : World
 		Assert.True(effect == null);
 
 		G.Managers.Effects.Sleep(0.1f);
+		Host.Frame();
+		G.Managers.Effects.Sleep(0.03f);
 		Assert.Equal(0f, Time.timeScale);
-		Host.Run(0.08f);
+		Host.Run(0.06f);
 		Assert.Equal(0f, Time.timeScale);
 		Host.Run(0.04f);
 		Assert.Equal(1f, Time.timeScale);

@@ -9,6 +9,8 @@ namespace Manager
 	/// </summary>
 	public class ManagerEffects : MonoBehaviour
 	{
+		float sleepEnd;
+
 		void Awake()
 		{
 			G.Managers.Effects = this;
@@ -31,14 +33,15 @@ namespace Manager
 		/// </summary>
 		public void Sleep(float seconds)
 		{
-			StartCoroutine(SleepFor(seconds));
+			// Overlapping sleeps share one end, which each call can only push later.
+			sleepEnd = Mathf.Max(sleepEnd, Time.realtimeSinceStartup + seconds);
+			StartCoroutine(SleepFor());
 		}
 
-		IEnumerator SleepFor(float seconds)
+		IEnumerator SleepFor()
 		{
 			Time.timeScale = 0;
-			float end = Time.realtimeSinceStartup + seconds;
-			while (Time.realtimeSinceStartup < end)
+			while (Time.realtimeSinceStartup < sleepEnd)
 			{
 				yield return null;
 			}

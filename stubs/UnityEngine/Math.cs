@@ -169,6 +169,7 @@ namespace UnityEngine
 
 		public static float Clamp01(float value) => Math.Clamp(value, 0, 1);
 		public static float Cos(float f) => (float)Math.Cos(f);
+		public static float Max(float a, float b) => Math.Max(a, b);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 
