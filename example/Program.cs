@@ -189,10 +189,10 @@ public static class Program
 
 	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-	struct WindowRect { public int left, top, right, bottom; }
+	public struct WindowRect { public int left, top, right, bottom; }
 
 	[DllImport("user32.dll")]
-	static extern bool GetWindowRect(IntPtr window, out WindowRect rect);
+	public static extern bool GetWindowRect(IntPtr window, out WindowRect rect);
 
 	/// <summary>The screen mode, and the borderless window's size once ResolutionInit has set it through user32.</summary>
 	static string Window() => "window: " + Screen.width + " x " + Screen.height + (Screen.fullScreen ? ", full screen" : "") + (Screen.showCursor ? "" : ", no cursor")

@@ -7,10 +7,6 @@ using Xunit;
 
 public class StartupMenuTests : World
 {
-	struct WindowRect { public int left, top, right, bottom; }
-
-	[DllImport("user32.dll")]
-	static extern bool GetWindowRect(IntPtr window, out WindowRect rect);
 	[DllImport("user32.dll")]
 	static extern bool SetWindowPos(IntPtr window, int after, int x, int y, int width, int height, uint flags);
 
@@ -93,7 +89,7 @@ public class StartupMenuTests : World
 		Assert.Null(GameObject.Find("StartupOptions"));
 		Host.Run(0.1f);
 		Assert.Equal("loading", Application.loadedLevelName);
-		GetWindowRect(IntPtr.Zero, out WindowRect window);
+		Program.GetWindowRect(IntPtr.Zero, out Program.WindowRect window);
 		Assert.Equal((1920, 1080), (window.right - window.left, window.bottom - window.top));
 	}
 
@@ -130,7 +126,7 @@ public class StartupMenuTests : World
 		Make("Maximized").AddComponent<ResolutionInit>();
 		Host.Run(0.1f);
 		Assert.False(Screen.showCursor);
-		GetWindowRect(IntPtr.Zero, out WindowRect window);
+		Program.GetWindowRect(IntPtr.Zero, out Program.WindowRect window);
 		Assert.Equal((1920, 1080), (window.right - window.left, window.bottom - window.top));
 	}
 
