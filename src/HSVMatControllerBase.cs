@@ -70,7 +70,7 @@ public abstract class HSVMatControllerBase : MonoBehaviour {
 				targetMaterial.SetFloat("_HueShift", G.MathEasing.CalculateEase(easeType, targetHSV.hueShift, fromHSV.hueShift, currentTime, time));
 				targetMaterial.SetFloat("_Sat", G.MathEasing.CalculateEase(easeType, targetHSV.saturation, fromHSV.saturation, currentTime, time));
 				targetMaterial.SetFloat("_Val", G.MathEasing.CalculateEase(easeType, targetHSV.value, fromHSV.value, currentTime, time));
-				targetMaterial.SetFloat("_Alpha", G.MathEasing.CalculateEase(easeType, fromHSV.alpha, targetHSV.alpha, currentTime, time));
+				targetMaterial.SetFloat("_Alpha", G.MathEasing.CalculateEase(easeType, targetHSV.alpha, fromHSV.alpha, currentTime, time));
 				yield return new WaitForEndOfFrame();
 				if ( !shiftMaterial_Proceed ) {
 					yield break;
@@ -80,7 +80,7 @@ public abstract class HSVMatControllerBase : MonoBehaviour {
 			targetMaterial.SetFloat("_HueShift", fromHSV.hueShift);
 			targetMaterial.SetFloat("_Sat", fromHSV.saturation);
 			targetMaterial.SetFloat("_Val", fromHSV.value);
-			targetMaterial.SetFloat("_Alpha", targetHSV.alpha);
+			targetMaterial.SetFloat("_Alpha", fromHSV.alpha);
 		}
 	}
 	

@@ -121,7 +121,7 @@ public abstract class HSVSpriteBase : HSVMatControllerBase {
 		tweenEffectParent.transform.localPosition = tweenEffectParent.originalLocalPosition;
 		// Set my children back to normal parent thing
 		
-		for ( int a = 0; a < tweenEffectParent.transform.childCount; a++ ) {
+		for ( int a = tweenEffectParent.transform.childCount - 1; a >= 0; a-- ) {
 			if ( tweenEffectParent.transform.GetChild(a).name == "graphic" ) {
 				runningTweenEffect = false;
 			}

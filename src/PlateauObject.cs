@@ -9,6 +9,6 @@ public class PlateauObject : BaseEnvironmentObject{
 	}
 	
 	public void Update(){
-		base.Start();
+		base.Update();
 	}
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class WorldWarEndTrigger : MonoBehaviour {
+	bool ending = false;
 
 	void Start () {
 	
@@ -12,7 +13,8 @@ public class WorldWarEndTrigger : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider coll){
-		if(coll.gameObject.layer == LayerMask.NameToLayer("Player")){
+		if(coll.gameObject.layer == LayerMask.NameToLayer("Player") && !ending){
+			ending = true;
 			StartCoroutine(EndWorldWar());
 		}
 	}

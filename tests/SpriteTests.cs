@@ -30,8 +30,10 @@ public class SpriteTests : World
 		Host.Run(0.5f);
 		Assert.Equal(0.75f, material.GetFloat("_HueShift"), 2);
 		Assert.Equal(1f, material.GetFloat("_Sat"), 2);
-		Host.Run(0.6f);
-		Assert.Equal((0.25f, 0.3f, 0.6f, 0.5f), Shift(material));
+		Host.Run(0.1f);
+		Assert.InRange(material.GetFloat("_Alpha"), 0.5f, 0.75f);
+		Host.Run(0.5f);
+		Assert.Equal((0.25f, 0.3f, 0.6f, 1f), Shift(material));
 
 		controller.ShiftParticleStartMaterial(new HSVMaterial(1, 1, 1), 1, G.MathEasing.types.Linear, false);
 		Host.Run(0.5f);

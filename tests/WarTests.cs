@@ -23,6 +23,14 @@ public class WarTests : Day
 		Assert.Equal(2 * once.y, rock.RandomizeVertice(vertex, 2).y, 5);
 		rock.transform.position = new Vector3(7, 0, 3);
 		Assert.NotEqual(once.y, rock.RandomizeVertice(vertex, 1).y);
+
+		var plateau = Make("Plateau");
+		plateau.AddComponent<MeshFilter>().mesh = new Mesh();
+		var plateauObject = plateau.AddComponent<PlateauObject>();
+		Host.Frame();
+		var shaped = plateauObject.mesh = new Mesh();
+		Host.Frame();
+		Assert.Same(shaped, plateauObject.mesh);
 	}
 
 	[Fact]
