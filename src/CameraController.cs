@@ -18,7 +18,7 @@ public class CameraController : MonoBehaviour
 	private Camera theCamera;
 	private float initialZ;
 	
-	List<ShakeStruct> shakeList = new List<ShakeStruct>();
+	List<ShakeEntry> shakeList = new List<ShakeEntry>();
 	private Vector2 oldTotalShakeAmount;
 	
 	private bool zooming;
@@ -73,9 +73,9 @@ public class CameraController : MonoBehaviour
 			else
 			{
 				// A cap of zero or below means snap straight to the target every frame.
-				Vector3 doSomething = objectToFollow.transform.position;
-				doSomething.z = initialZ + (followObjectZ == true ? 0 : objectToFollow.transform.position.z);
-				transform.position = doSomething + followOffset;
+				Vector3 followPosition = objectToFollow.transform.position;
+				followPosition.z = initialZ + (followObjectZ == true ? 0 : objectToFollow.transform.position.z);
+				transform.position = followPosition + followOffset;
 			}
 			
 			// Once inside the snap box around the target on X and Y, the cap is set to -1, so
@@ -128,7 +128,7 @@ public class CameraController : MonoBehaviour
 		{
 			// Expired shakes are collected first and removed afterwards, so the list is never
 			// changed while it is being walked by index.
-			List<ShakeStruct> removeList = new List<ShakeStruct>();
+			List<ShakeEntry> removeList = new List<ShakeEntry>();
 			Vector2 totalAmount = Vector3.zero;
 			for(int y=0; y<shakeList.Count; y++)
 			{
@@ -185,15 +185,15 @@ public class CameraController : MonoBehaviour
 		{
 			if(theCamera.transform.localPosition != Vector3.zero)
 			{
-				float speedStuff = 25;
+				float returnSpeed = 25;
 				Vector3 difference = Vector3.zero - theCamera.transform.localPosition;
-				if(difference.magnitude < speedStuff * Time.deltaTime)
+				if(difference.magnitude < returnSpeed * Time.deltaTime)
 				{
 					theCamera.transform.localPosition = Vector3.zero;
 				}
 				else
 				{
-					theCamera.transform.localPosition += difference.normalized * speedStuff * Time.deltaTime;
+					theCamera.transform.localPosition += difference.normalized * returnSpeed * Time.deltaTime;
 				}
 			}
 		}
@@ -207,7 +207,7 @@ public class CameraController : MonoBehaviour
 	public void Shake(Vector2 amount, float time)
 	{
 		// Shakes stack: each added entry adds its amount to the total until its own time runs out.
-		shakeList.Add(new ShakeStruct(amount, time));
+		shakeList.Add(new ShakeEntry(amount, time));
 	}
 	
 	/// <summary>
@@ -246,11 +246,11 @@ public class CameraController : MonoBehaviour
 	/// <summary>
 	/// A class, not a struct, so SetTime changes the entry held in the list.
 	/// </summary>
-	private class ShakeStruct
+	private class ShakeEntry
 	{
 		public Vector2 amount;
 		public float time;
-		public ShakeStruct(Vector2 amount, float time) 
+		public ShakeEntry(Vector2 amount, float time) 
 		{ 
 			this.amount = amount;
 			this.time = time;

@@ -20,13 +20,13 @@ public class HSVParticleColourController : HSVMatControllerBase {
 		particleMaterials = new Material[particleSystems.Length];
 		for ( int a = 0; a < particleSystems.Length; a++ ) {
 			particleMaterials[a] = particleSystems[a].renderer.material;
-			HSVMaterial tempHSV = HSVMaterial.GetHSVMat(particleMaterials[a]);
+			HSVMaterial currentHSV = HSVMaterial.GetHSVMat(particleMaterials[a]);
 			// Start values are read only here, so they must be set before Start runs. Unchecked
 			// flags keep the material's current value, and time 0 applies the values at once.
 			ShiftTargetMaterial(particleMaterials[a], new HSVMaterial(
-				useStart_Hue ? newStart_Hue : tempHSV.hueShift,
-				useStart_Saturation ? newStart_Saturation : tempHSV.saturation,
-				useStart_Value ? newStart_Value : tempHSV.value
+				useStart_Hue ? newStart_Hue : currentHSV.hueShift,
+				useStart_Saturation ? newStart_Saturation : currentHSV.saturation,
+				useStart_Value ? newStart_Value : currentHSV.value
 			), 0, G.MathEasing.types.Linear, false);
 		}
 	}

@@ -52,12 +52,12 @@ public abstract class HSVSpriteBase : HSVMatControllerBase {
 		SetZ(0);
 	}
 	
-	public void SetZ ( float tempOffset )
+	public void SetZ ( float offset )
 	{
 		Vector3 newPos = graphic.gameObject.transform.position;
 		// Depth follows height: y = 3 with offset 0 and OffsetZ 0.5 gives z = 0.03 + 0.5 = 0.53,
 		// and a lower sprite gets a smaller z.
-		newPos.z = newPos.y * 0.01f + tempOffset;
+		newPos.z = newPos.y * 0.01f + offset;
 		newPos.z += OffsetZ();
 		graphic.gameObject.transform.position = newPos;
 	}
@@ -211,14 +211,14 @@ public abstract class HSVSpriteBase : HSVMatControllerBase {
 	public class SpriteParticleEffect {
 		string effectName;
 		float delay;
-		bool colorToPlayer;
+		bool colorToObject;
 		bool canActivate;
 		HSVSpriteBase myObject;
 		
 		public SpriteParticleEffect ( string effectName, float delay, HSVSpriteBase myObject ) {
 			this.effectName = effectName;
 			this.delay = delay;
-			colorToPlayer = false;
+			colorToObject = false;
 			this.myObject = myObject;
 			canActivate = true;
 		}
@@ -226,7 +226,7 @@ public abstract class HSVSpriteBase : HSVMatControllerBase {
 		public SpriteParticleEffect ( string effectName, float delay, bool colorToObject, HSVSpriteBase myObject ) {
 			this.effectName = effectName;
 			this.delay = delay;
-			colorToPlayer = colorToObject;
+			this.colorToObject = colorToObject;
 			this.myObject = myObject;
 			canActivate = true;
 		}
@@ -241,7 +241,7 @@ public abstract class HSVSpriteBase : HSVMatControllerBase {
 				// Colour flags are set right after spawning, before the controller's Start reads
 				// them.
 				Effect particleEffect = G.Managers.Effects.GenWorldEffect("ChopsquareEffects", effectName, position);
-				if ( colorToPlayer ) {
+				if ( colorToObject ) {
 					particleEffect.GetComponent<HSVParticleColourController>().useStart_Hue = true;
 					particleEffect.GetComponent<HSVParticleColourController>().newStart_Hue = myObject.originalHSVMat.hueShift;
 					particleEffect.GetComponent<HSVParticleColourController>().useStart_Saturation = true;

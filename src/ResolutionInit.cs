@@ -13,7 +13,7 @@ public class ResolutionInit : MonoBehaviour
     const int WS_BORDER = 0x00000001;
 
     [DllImport("user32.dll")]
-    static extern System.IntPtr SetWindowLong(System.IntPtr hwnd, int _nIndex, int dwNewLong);
+    static extern System.IntPtr SetWindowLong(System.IntPtr hwnd, int nIndex, int dwNewLong);
     [DllImport("user32.dll")]
     static extern bool SetWindowPos(System.IntPtr hWnd, int hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags);
     [DllImport("user32.dll")]

@@ -79,15 +79,15 @@ public class StartupControls : MonoBehaviour
 			// the first scene load that has a Manager.
 			if(controlsSetupAlready == false)
 			{
-				ManagerControls mManagerControls = manager.GetComponent<ManagerControls>();
+				ManagerControls managerControls = manager.GetComponent<ManagerControls>();
 
 				controlsSetupAlready = true;
-				mManagerControls.controls = customControls;
-				mManagerControls.SetupControlsForUse();
+				managerControls.controls = customControls;
+				managerControls.SetupControlsForUse();
 				
-				for(int i=0; i<mManagerControls.controls.Length; i++)
+				for(int i=0; i<managerControls.controls.Length; i++)
 				{
-					mManagerControls.controls[i].SetToPlayerPrefs();
+					managerControls.controls[i].SetToPlayerPrefs();
 				}
 				//The one and only launch apart from loading that this is for!
 				Destroy(gameObject);

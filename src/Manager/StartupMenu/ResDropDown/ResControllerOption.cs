@@ -13,8 +13,8 @@ namespace Manager.StartupMenu.ResDropDown
 			// order, including repeats.
 			foreach(Resolution res in resolutions)
 			{
-				ResDropValue valueP = gameObject.AddComponent<ResDropValue>();
-				valueP.resolution = new Rect(0, 0, res.width, res.height);
+				ResDropValue dropValue = gameObject.AddComponent<ResDropValue>();
+				dropValue.resolution = new Rect(0, 0, res.width, res.height);
 			}
 		}
 		

@@ -35,8 +35,8 @@ namespace Manager.StartupMenu.WinDropDown
 			System.Array values = System.Enum.GetValues(typeof(WindowType));
 			foreach(WindowType winType in values)
 			{
-				WinDropValue valueP = gameObject.AddComponent<WinDropValue>();
-				valueP.windowType = winType;
+				WinDropValue dropValue = gameObject.AddComponent<WinDropValue>();
+				dropValue.windowType = winType;
 			}
 		}
 		
