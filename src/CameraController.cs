@@ -129,7 +129,7 @@ public class CameraController : MonoBehaviour
 			// Expired shakes are collected first and removed afterwards, so the list is never
 			// changed while it is being walked by index.
 			List<ShakeEntry> removeList = new List<ShakeEntry>();
-			Vector2 totalAmount = Vector3.zero;
+			Vector2 totalAmount = Vector2.zero;
 			for(int y=0; y<shakeList.Count; y++)
 			{
 				// The sum includes shakes that expire on this frame, so their amount still counts

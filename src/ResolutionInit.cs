@@ -82,11 +82,11 @@ public class ResolutionInit : MonoBehaviour
 		// Sets the window style to the single border bit and sizes the window to cover the whole
 		// desktop at the origin. The same pair of calls is made twice in a row.
 		SetWindowLong(GetForegroundWindow(), GWL_STYLE, WS_BORDER);
-		bool result = SetWindowPos(GetForegroundWindow(), 0, (int)screenPosition.x, (int)screenPosition.y, 
+		SetWindowPos(GetForegroundWindow(), 0, (int)screenPosition.x, (int)screenPosition.y, 
 			(int)screenPosition.width, (int)screenPosition.height, SWP_SHOWWINDOW);
 		
 		SetWindowLong(GetForegroundWindow(), GWL_STYLE, WS_BORDER);
-		result = SetWindowPos(GetForegroundWindow(), 0, (int)screenPosition.x, (int)screenPosition.y,
+		SetWindowPos(GetForegroundWindow(), 0, (int)screenPosition.x, (int)screenPosition.y,
 			(int)screenPosition.width, (int)screenPosition.height, SWP_SHOWWINDOW);
 		yield return null;
 	}

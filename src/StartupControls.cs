@@ -25,7 +25,7 @@ public class StartupControls : MonoBehaviour
     {
 		// The defaults are built first so the loop has a name for every control.
 		SetControlsToDefault();
-		CustomControl control = new CustomControl();
+		CustomControl control;
 		bool didSave;
 		bool didUseDefaults = false;
 		for(int i=0; i<customControls.Length; i++)
